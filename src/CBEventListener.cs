@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Event listener.
+/// </summary>
+public class CBEventListener : MonoBehaviour {
+}

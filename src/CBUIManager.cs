@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// User Interface manager.
+/// </summary>
+public class CBUIManager : MonoBehaviour {
+}

@@ -106,10 +106,10 @@ public class PlayerControl : MonoBehaviour
 								if (score.scoreValue > levelObj.maxKilled) {
 										levels.list [i].maxKilled = score.scoreValue;
 								}
-										// stars becomes the position of the scene within its
-										// group: id 7 and scene 9 give 3.
+										// stars rises to the position of the scene within its
+										// group: id 7 and scene 9 give 3; replaying an earlier one keeps it.
 										if (canGoToNextLevel && levels.list [i].stars + levels.list [i].id <= levels.list [i].toId) {
-												levels.list [i].stars = level - levels.list [i].id + 1;
+												levels.list [i].stars = Mathf.Max (levels.list [i].stars, level - levels.list [i].id + 1);
 										}
 										// Writes both files for each group that matches coreId.
 										levels.saveState ();

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 using System;
+using AssemblyCSharp;
 
 // Include the namespace required to use Unity UI and Coroutines
 

@@ -43,7 +43,7 @@ public class Game {
 			Input.SetKey(key(w[1]), false);
 			break;
 		case "axis":
-			Input.SetAxis(w[1], float.Parse(w[2], CultureInfo.InvariantCulture));
+			Input.SetAxis(string.Join(" ", w, 1, w.Length - 2), float.Parse(w[w.Length - 1], CultureInfo.InvariantCulture));
 			break;
 		case "touch":
 			Vector2 p = new Vector2(float.Parse(w[1], CultureInfo.InvariantCulture), float.Parse(w[2], CultureInfo.InvariantCulture));

@@ -232,18 +232,17 @@ public static class Scenes {
 			effect(name, null);
 		}
 
-		player();
+		GameObject rocket = pool(new GameObject("mobController").AddComponent<mobController>());
+		player(rocket.rigidbody2D);
 		new GameObject("legs").AddComponent<Animator>();
 
 		GameObject spawners = new GameObject("spawnerEnemies");
 		foreach (float x in new[] { -18f, -13f, 13f, 18f }) obj("spawner", spawners.transform, x, 2);
 		GameObject cakeSpawners = new GameObject("spawnerCakes");
 		foreach (float x in new[] { -10f, -7f, -4f, 4f, 7f, 10f }) obj("cakeSpawner", cakeSpawners.transform, x, 1);
-
-		pool(new GameObject("mobController").AddComponent<mobController>());
 	}
 
-	static void player() {
+	static void player(Rigidbody2D rocket) {
 		GameObject p = obj("Player", null, 0, 1);
 		p.tag = "Player";
 		Transform t = p.transform;
@@ -268,6 +267,7 @@ public static class Scenes {
 		GameObject g = obj("gun", t, 0.5f, 0.3f);
 		Gun gun = g.AddComponent<Gun>();
 		gun.pc = pc;
+		gun.rocket = rocket;
 		gun.animFire = g.AddComponent<Animator>();
 		gun.renFire = g.AddComponent<SpriteRenderer>();
 		gun.normalHead = blank;
@@ -276,8 +276,8 @@ public static class Scenes {
 		gun.audiosRocket = new[] { sound(g, "rocket", 0.4f), sound(g, "rocket", 0.4f) };
 	}
 
-	/// <summary>The prefabs, kept inactive, and the pool that copies them.</summary>
-	static void pool(mobController mc) {
+	/// <summary>The prefabs, kept inactive, and the pool that copies them; gives the rocket for the gun.</summary>
+	static GameObject pool(mobController mc) {
 		string[] names = { "worker", "manager", "secretary", "boss", "security", "viking", "fired" };
 		int[] types = { Achive.TYPE_KILL_WORKER, Achive.TYPE_KILL_MANAGER, Achive.TYPE_KILL_SECRETARY, Achive.TYPE_KILL_BOSS,
 			Achive.TYPE_KILL_SECURITY, Achive.TYPE_KILL_VIKING, Achive.TYPE_KILL_FIRED };
@@ -325,7 +325,8 @@ public static class Scenes {
 		ObjectPool pool = new GameObject("ObjectPool").AddComponent<ObjectPool>();
 		pool.objectPrefabs = new GameObject[] { mc.enemies[0], mc.enemies[1], mc.enemies[2], mc.enemies[3], mc.enemies[4], mc.enemies[5], mc.enemies[6],
 			mc.enemiesOther[0], mc.helpers[0], mc.helpers[1], mc.helpers[2], cake, mc.soul, rocket, explosion };
-		pool.amountToBuffer = new[] { 4, 3, 2, 2, 2, 2, 2, 2, 1, 1, 1, 1, 8, 6, 6 };
+		pool.amountToBuffer = new[] { 4, 3, 2, 2, 2, 2, 2, 2, 1, 1, 1, 2, 8, 6, 6 };
+		return rocket;
 	}
 
 	static GameObject prefab(string name, string tag) {

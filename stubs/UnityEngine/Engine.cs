@@ -29,8 +29,7 @@ namespace UnityEngine
 
 		/// <summary>Clears every object and all engine state; PlayerPrefs are read from dataPath.</summary>
 		public static void Reset(string dataPath) {
-			foreach (GameObject g in objects.ToList()) g.destroyed = true;
-			objects.Clear();
+			foreach (GameObject g in objects.ToList()) DestroyTree(g);
 			coroutines.Clear();
 			loading.Clear();
 			pendingLevel = -1;

@@ -14,6 +14,7 @@ public class Game {
 		Engine.RegisterLayer("Ground", Scenes.groundLayer);
 		Engine.RegisterLayer("Enemies", Scenes.enemiesLayer);
 		Engine.sceneBuilder = Scenes.Build;
+		Engine.sceneNames = Enumerable.Range(0, 32).Select(i => i == 0 ? "loader" : i == 1 ? "menu" : "level" + i).ToArray();
 		Engine.LoadScene(0);
 	}
 

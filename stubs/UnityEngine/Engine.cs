@@ -109,7 +109,6 @@ namespace UnityEngine
 				if (op.progress >= 0.9f && op.allowSceneActivation) {
 					loading.Remove(op);
 					op.progress = 1f;
-					op.isDone = true;
 					pendingLevel = op.level;
 				}
 			}

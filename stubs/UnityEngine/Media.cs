@@ -24,16 +24,6 @@ namespace UnityEngine
 			object v;
 			return parameters.TryGetValue(name, out v) && (bool)v;
 		}
-
-		public int GetInteger(string name) {
-			object v;
-			return parameters.TryGetValue(name, out v) ? (int)v : 0;
-		}
-
-		public float GetFloat(string name) {
-			object v;
-			return parameters.TryGetValue(name, out v) ? (float)v : 0f;
-		}
 	}
 
 	/// <summary>A silent clip of a length.</summary>

@@ -60,13 +60,10 @@ namespace UnityEngine
 
 	public class Collision2D {
 		public GameObject gameObject;
-		public Collider2D collider;
 	}
 
 	public struct RaycastHit2D {
 		public Collider2D collider;
-		public Vector2 point;
-		public float distance;
 	}
 
 	public static class Physics2D {
@@ -119,8 +116,8 @@ namespace UnityEngine
 					Engine.SendAll(b.gameObject, message, a);
 				} else {
 					string message = stay ? "OnCollisionStay2D" : "OnCollisionEnter2D";
-					Engine.SendAll(a.gameObject, message, new Collision2D { gameObject = b.gameObject, collider = b });
-					Engine.SendAll(b.gameObject, message, new Collision2D { gameObject = a.gameObject, collider = a });
+					Engine.SendAll(a.gameObject, message, new Collision2D { gameObject = b.gameObject });
+					Engine.SendAll(b.gameObject, message, new Collision2D { gameObject = a.gameObject });
 				}
 			}
 			foreach ((Collider2D a, Collider2D b, bool trigger) in contacts) {
@@ -165,8 +162,6 @@ namespace UnityEngine
 				if (near < best) {
 					best = near;
 					hit.collider = c;
-					hit.distance = near;
-					hit.point = origin + direction * near;
 				}
 			}
 			return hit;

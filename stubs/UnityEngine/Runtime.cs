@@ -140,7 +140,6 @@ namespace UnityEngine
 	public class AsyncOperation {
 		internal int level;
 		public float progress;
-		public bool isDone;
 		public bool allowSceneActivation = true;
 	}
 

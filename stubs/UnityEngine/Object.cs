@@ -323,7 +323,7 @@ namespace UnityEngine
 			throw new InvalidOperationException("a Transform is copied with its GameObject");
 		}
 
-		Vector3 lossyScale {
+		internal Vector3 lossyScale {
 			get {
 				Vector3 s = localScale;
 				for (Transform p = parentT; p != null; p = p.parentT) s = Vector3.Scale(s, p.localScale);

@@ -49,8 +49,7 @@ namespace UnityEngine
 
 		internal override Rect bounds {
 			get {
-				Vector3 scale = transform.localScale;
-				for (Transform p = transform.parent; p != null; p = p.parent) scale = Vector3.Scale(scale, p.localScale);
+				Vector3 scale = transform.lossyScale;
 				float w = Math.Abs(size.x * scale.x), h = Math.Abs(size.y * scale.y);
 				Vector3 c = transform.position;
 				return new Rect(c.x + offset.x * scale.x - w / 2, c.y + offset.y * scale.y - h / 2, w, h);

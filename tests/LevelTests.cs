@@ -8,10 +8,6 @@ using static Play;
 
 /// <summary>The level's jobs, played in scene 2 as a player would.</summary>
 public class LevelTests {
-	static float PlayerX {
-		get { return Find("Player").transform.position.x; }
-	}
-
 	[Fact]
 	public void PlayerWalksAndJumps() {
 		Play p = new Play().Level(2);

@@ -49,9 +49,6 @@ public class LoadingScreen : MonoBehaviour
 			return;
 		instance.guiTexture.enabled=true;
 		Application.LoadLevel(index);
-		
-		// Remove loading screen
-		instance.guiTexture.enabled=false;
 	}
 	
 	/// <summary>
@@ -64,7 +61,12 @@ public class LoadingScreen : MonoBehaviour
 			return;
 		instance.guiTexture.enabled=true;
 		Application.LoadLevel(name);
-		instance.guiTexture.enabled=false;
+	}
+	
+	// Remove loading screen once the level is loaded
+	void OnLevelWasLoaded(int level)
+	{
+		guiTexture.enabled=false;
 	}
 
 

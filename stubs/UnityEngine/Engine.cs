@@ -58,7 +58,7 @@ namespace UnityEngine
 			layers[name] = index;
 		}
 
-		/// <summary>Loads a scene now: every object not kept by DontDestroyOnLoad goes.</summary>
+		/// <summary>Loads a scene now: every object not kept by DontDestroyOnLoad goes; then OnLevelWasLoaded.</summary>
 		public static void LoadScene(int index) {
 			foreach (GameObject g in objects.ToList()) {
 				if (!g.transform.root.gameObject.keep) DestroyTree(g);
@@ -71,6 +71,9 @@ namespace UnityEngine
 			building--;
 			foreach (GameObject g in objects.Skip(first).ToList()) {
 				if (g.transform.parentT == null && g.activeInHierarchy) Activate(g);
+			}
+			foreach (MonoBehaviour b in live()) {
+				if (isLive(b)) Send(b, "OnLevelWasLoaded", index);
 			}
 		}
 

@@ -870,7 +870,7 @@ public class mobController : MonoBehaviour
 								plen++;
 								spawned[pos] = true;
 							
-								int rt = UnityEngine.Random.Range(0, realCore+1);//try to spawn new mobs
+								int rt = UnityEngine.Random.Range(0, realCore);//try to spawn new mobs
 								// If the randomly picked type is at its cap, the first type below
 								// its cap is used instead. That search covers all enemies, not
 								// only the unlocked ones.

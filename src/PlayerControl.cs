@@ -76,7 +76,7 @@ public class PlayerControl : MonoBehaviour
 			if (survival == 1)
 				survivalMode = true;
 			else
-				survivalMode = true;
+				survivalMode = false;
 				anim = GetComponent<Animator> ();
 				animLegs = GameObject.Find ("legs").GetComponent<Animator> ();
 		

@@ -40,8 +40,7 @@ namespace AssemblyCSharp
 			scoreText.text = score.ToString() +"/" + cakesLimit.ToString();
 			scoreShadowText.text = scoreText.text;
 			textAnim.SetTrigger("Scale");
-			// survSent is never set in this class, so this check runs on every pickup and the
-			// achievement can be counted more than once.
+			// The survival expert achievement is counted once a round.
 			if(!survSent){
 				int levelId = Application.loadedLevel;
 				int realId = levelId - 1;
@@ -50,6 +49,7 @@ namespace AssemblyCSharp
 
 				if((playerControl.levels.nsState[realId] >= limit && score >= limit)){
 					playerControl.achivs.incCurrentVal(Achive.TYPE_SURVIVAL_EXPERT, 1);
+					survSent = true;
 				}
 			}
 		}

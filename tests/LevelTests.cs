@@ -75,6 +75,9 @@ public class LevelTests {
 		Assert.Equal(enemy.enemyType.ToString(), Text("ScoreValue"));
 		p.Run("release Space", "frames 110");
 		Assert.False(enemy.gameObject.activeSelf);
+		// Scene 2 unlocks the worker alone.
+		p.Until(() => Enemies().Count >= 3, 1000);
+		Assert.All(Enemies(), e => Assert.Equal(0, e.enemyIndex));
 	}
 
 	[Fact]
@@ -135,8 +138,11 @@ public class LevelTests {
 		Assert.Equal(1, PlayerPrefs.GetInt("pacifistSubmited1"));
 		PlayGamesPlatform games = (PlayGamesPlatform)Social.Active;
 		Assert.True(games.kept.scores.ContainsKey("YOUR_LEADERBOARD_ID_1"));
-		p.Run("click newControls nextLevel", "frames 2");
+		p.Run("click newControls nextLevel");
+		Assert.True(Get<GUITexture>("LoadingScreen").enabled);
+		p.Frames(2);
 		Assert.Equal(3, Application.loadedLevel);
+		Assert.False(Get<GUITexture>("LoadingScreen").enabled);
 	}
 
 	[Fact]

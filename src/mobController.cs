@@ -109,8 +109,8 @@ public class mobController : MonoBehaviour
 		player = GameObject.FindGameObjectWithTag("Player");
 		playerControl = player.GetComponent<PlayerControl>();
 		playerControl.getLevels();
-		// Enemy types 0..coreId are unlocked, so realCore is the exclusive upper bound used when
-		// picking a random enemy type.
+		// Group coreId brings enemy types 0..coreId+1, so realCore+1 is the exclusive upper bound
+		// used when picking a random enemy type.
 		realCore = playerControl.coreId+1;
 		Debug.Log("playerControl " + realCore);
 		
@@ -870,7 +870,7 @@ public class mobController : MonoBehaviour
 								plen++;
 								spawned[pos] = true;
 							
-								int rt = UnityEngine.Random.Range(0, realCore);//try to spawn new mobs
+								int rt = UnityEngine.Random.Range(0, realCore+1);//try to spawn new mobs
 								// If the randomly picked type is at its cap, the first type below
 								// its cap is used instead. That search covers all enemies, not
 								// only the unlocked ones.

@@ -75,9 +75,9 @@ public class LevelTests {
 		Assert.Equal(enemy.enemyType.ToString(), Text("ScoreValue"));
 		p.Run("release Space", "frames 110");
 		Assert.False(enemy.gameObject.activeSelf);
-		// Scene 2 unlocks the worker alone.
+		// Scene 2, the first group, brings workers and managers.
 		p.Until(() => Enemies().Count >= 3, 1000);
-		Assert.All(Enemies(), e => Assert.Equal(0, e.enemyIndex));
+		Assert.Equal(new[] { 0, 1 }, Enemies().Select(e => e.enemyIndex).Distinct().OrderBy(i => i));
 	}
 
 	[Fact]

@@ -79,7 +79,7 @@ public class PlayerHealth : MonoBehaviour {
 			int realId = levelId - 1;
 			// Victory threshold is 70% of the level's target, truncated: a target of 10 gives 7, a
 			// target of 15 gives 10.
-			int limit = (int)((float)playerControl.levels.ns[realId] * 0.7f);
+			int limit = (int)(playerControl.levels.ns[realId] * 0.7f);
 			int scr = playerControl.score.score;
 			// The better of this run's score and the stored nsState value is used, so a previous
 			// best can still count as a win after dying.

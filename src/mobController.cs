@@ -796,7 +796,7 @@ public class mobController : MonoBehaviour
 				{
 						c.isTrigger = false;
 				}
-				e.rigidbody2D.velocity = (Vector2)Vector3.zero;
+				e.rigidbody2D.velocity = Vector2.zero;
 				e.rigidbody2D.angularVelocity = 0f;
 				e.transform.rotation = Quaternion.Euler(Vector3.zero);
 				e.rigidbody2D.fixedAngle = true;

@@ -45,7 +45,7 @@ namespace AssemblyCSharp
 				int levelId = Application.loadedLevel;
 				int realId = levelId - 1;
 				// Same 70% threshold as the victory check, e.g. a target of 10 gives 7.
-				int limit = (int)((float)playerControl.levels.ns[realId] * 0.7f);
+				int limit = (int)(playerControl.levels.ns[realId] * 0.7f);
 
 				if((playerControl.levels.nsState[realId] >= limit && score >= limit)){
 					playerControl.achivs.incCurrentVal(Achive.TYPE_SURVIVAL_EXPERT, 1);
@@ -80,7 +80,7 @@ namespace AssemblyCSharp
 			bool realVictory = false;
 			int levelId = Application.loadedLevel;
 			int realId = levelId - 1;
-			int limit = (int)((float)playerControl.levels.ns[realId] * 0.7f);
+			int limit = (int)(playerControl.levels.ns[realId] * 0.7f);
 			int scr = playerControl.score.score;
 			if((playerControl.levels.nsState[realId] > scr)){
 				scr = playerControl.levels.nsState[realId];

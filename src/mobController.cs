@@ -502,7 +502,7 @@ public class mobController : MonoBehaviour
 								Enemy ef = g.GetComponent<Enemy>();
 								if(ef != null)
 								{
-										eol[q] = g.GetComponent<Enemy>();
+										eol[q] = ef;
 										q++;
 								}	
 						}
@@ -902,11 +902,11 @@ public class mobController : MonoBehaviour
 												obj.name = enemies[rt].name;
 												obj.transform.position = spawners[pos].position; 
 												obj.rigidbody2D.velocity = Vector2.zero;
-												Enemy entemp = obj.GetComponent<Enemy>();
-												entemp.dead = false;
-												entemp.stop = false;
-												entemp.hurtStop = false;
-												spawnedEnemies[obj.GetComponent<Enemy>().enemyIndex]++;
+												Enemy enemy = obj.GetComponent<Enemy>();
+												enemy.dead = false;
+												enemy.stop = false;
+												enemy.hurtStop = false;
+												spawnedEnemies[enemy.enemyIndex]++;
 												
 												//KILL exceeds enemy
 												if(rebuildEol)
@@ -921,7 +921,7 @@ public class mobController : MonoBehaviour
 
 																if(ef != null)
 																{
-																		eol[q] = g.GetComponent<Enemy>();
+																		eol[q] = ef;
 								
 																		q++;
 																}	

@@ -494,9 +494,8 @@ public class newMenu : MonoBehaviour
 		
 		dialogInnerOpened = true;
 		
-		int coreId = id;
 		currentCore = id;
-		Level currLevel = levels.list[coreId];
+		Level currLevel = levels.list[id];
 		
 		int i = 0;
 		// Slot arrays need toId-id+1 entries. The pacifistSubmited key uses the 0-based level
@@ -566,27 +565,22 @@ public class newMenu : MonoBehaviour
 	/// </summary>
 	public void startLevel(int id){
 		
-		int coreId = id;
-		Level currLevel = levels.list[coreId];
-		
-		int ii = 0;
+		Level currLevel = levels.list[id];
 		
 		if (!levelLocks[id - 1].activeSelf){
 		
 			if (currLevel.stars == 0){
 		
-				ii = currLevel.id;
-			
 				PlayerPrefs.SetInt("coreId", currLevel.coreId);
 			
 				if(GoogleAnalytics.instance){
 					GoogleAnalytics.instance.LogScreen("Map " + currLevel.level_type);
 				}
 				
-				loadLevel(ii);
+				loadLevel(currLevel.id);
 			}
 			else{
-				openLevelsInner(coreId);
+				openLevelsInner(id);
 			}
 		}
 	}

@@ -29,8 +29,7 @@ namespace AssemblyCSharp
 						// The detected choice is saved so detection runs only once.
 						PlayerPrefs.SetInt("selectedLangId3", selectedLangId);
 					}
-			 		string lang = "Lang";
-					lang=languages [selectedLangId];
+			 		string lang = languages [selectedLangId];
 
 			 		// Read the file and display it line by line.
 			 		TextAsset langfile = (TextAsset)Resources.Load (lang, typeof(TextAsset));

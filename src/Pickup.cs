@@ -70,18 +70,18 @@ public class Pickup : MonoBehaviour {
 	void OnEnable() {
 		picked=false;
 		Vector3 force=Vector3.zero;
-		float make_ss = Random.Range(0f,1f);
-		float timeScale=1f;
+		float coin = Random.Range(0f,1f);
+		float direction=1f;
 		// A coin flip for direction. x is 10–27 to either side and y is 10–20, both scaled by 35,
 		// so x = 20 gives a push of 700.
-		if (make_ss <= 0.5f){
-			timeScale=-1f;
+		if (coin <= 0.5f){
+			direction=-1f;
 		}
 		float x_f=Random.Range(10f,27f);
 		
 		float y_f=Random.Range(10f,20f);
 		
-		force.x=x_f*timeScale;
+		force.x=x_f*direction;
 		force.y=y_f;
 		
 		rigidbody2D.AddForce(force*10f*3.5f);	

@@ -180,8 +180,8 @@ public class newMenu : MonoBehaviour
 		
 		// Both arrays are indexed by coreId, while each label below reads index l-1, so a label is
 		// right only when coreId equals l-1.
-		int[] tmpNSums = new int[levels.list.Length];
-		int[] tmpNs = new int[levels.list.Length];
+		int[] nsSums = new int[levels.list.Length];
+		int[] nsStateSums = new int[levels.list.Length];
 		
 		int openLevelCols = 0;
 		// Entry 0 of levels.list is skipped. Level ids are 1-based, so id 1 maps to index 0 in ns
@@ -191,10 +191,10 @@ public class newMenu : MonoBehaviour
 			for(int i = currLevel.id; i <= currLevel.toId; i++){
 				int levelIndex = i - 1;
 				
-				tmpNSums[currLevel.coreId] += levels.ns[levelIndex];
+				nsSums[currLevel.coreId] += levels.ns[levelIndex];
 				maxCakesTotal += levels.ns[levelIndex];
 				int levelState = levels.nsState[levelIndex];
-				tmpNs[currLevel.coreId] += levelState;
+				nsStateSums[currLevel.coreId] += levelState;
 				
 				curCakesTotal += levelState; 
 			}
@@ -206,7 +206,7 @@ public class newMenu : MonoBehaviour
 				levelLocks[l-1].SetActive(false);
 				openLevelCols++;
 			}
-			cakesProgress[l - 1].text = tmpNs[l-1].ToString() + "/" + tmpNSums[l-1].ToString();
+			cakesProgress[l - 1].text = nsStateSums[l-1].ToString() + "/" + nsSums[l-1].ToString();
 		}
 		
 		// Columns are 630 units apart, and the scroll shows the last open column. For example, 3
@@ -517,20 +517,20 @@ public class newMenu : MonoBehaviour
 			if (i <= currLevel.stars){
 				levelLocksProgress[i].SetActive(false);
 				
-				Color wh = levelTextsProgress[i].color;
-				wh.r = 1f;
-				wh.g = 1f;
-				wh.b = 1f;
-				levelTextsProgress[i].color = wh;
+				Color color = levelTextsProgress[i].color;
+				color.r = 1f;
+				color.g = 1f;
+				color.b = 1f;
+				levelTextsProgress[i].color = color;
 			}
 			else{
 				levelLocksProgress[i].SetActive(true);
 			
-				Color wh = levelTextsProgress[i].color;
-				wh.r = 0.39f;
-				wh.g = 0.25f;
-				wh.b = 0.13f;
-				levelTextsProgress[i].color = wh;
+				Color color = levelTextsProgress[i].color;
+				color.r = 0.39f;
+				color.g = 0.25f;
+				color.b = 0.13f;
+				levelTextsProgress[i].color = color;
 			}
 			
 			levelCakesProgress[i].text = levelState.ToString() + "/" + levels.ns[levelIndex].ToString();
